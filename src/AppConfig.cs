@@ -50,13 +50,19 @@ namespace NorvaTec.Client
 
         private static Dictionary<string, string> Load()
         {
+            return Load(FilePath);
+        }
+
+        // AppSettings čita settings.ini istog oblika.
+        internal static Dictionary<string, string> Load(string path)
+        {
             Dictionary<string, string> values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             try
             {
-                if (!File.Exists(FilePath)) return values;
+                if (!File.Exists(path)) return values;
 
                 // Komentari, prazne linije i zaglavlja sekcija se preskaču.
-                foreach (string raw in File.ReadAllLines(FilePath))
+                foreach (string raw in File.ReadAllLines(path))
                 {
                     string line = raw.Trim();
                     if (line.Length == 0 || line.StartsWith(";") || line.StartsWith("#") || line.StartsWith("["))
