@@ -149,14 +149,21 @@ namespace NorvaTec.ScaleSim
                 else if (line == "PING" || words[0] == "TIME") { }
                 else if (line == "GET CONFIG") Send(config);
                 else if (line == "GET INFO") Send(info);
-                else if (line == "ZERO") Send(Zero());
-                else if (line == "TARE") Send(Tare());
-                else if (words[0] == "PT" && words.Length == 2) Send(PresetTare(arg));
+                else if (line == "ZERO") Acknowledge(Zero());
+                else if (line == "TARE") Acknowledge(Tare());
+                else if (words[0] == "PT" && words.Length == 2) Acknowledge(PresetTare(arg));
                 else if (line.StartsWith("ALIBI SAVE ") && words.Length == 3) Send(AlibiSave(arg));
                 else if (line.StartsWith("ALIBI GET ") && words.Length == 3) Send(AlibiGet(arg));
                 else if (line == "ALIBI INFO") Send(AlibiInfo());
                 else Send("E:CMD");
             }
+        }
+
+        // An accepted command's new state goes out in a frame before its acknowledgement.
+        static void Acknowledge(string reply)
+        {
+            if (reply.StartsWith("OK:") && streaming) Send(Frame());
+            Send(reply);
         }
 
         static long Gross()
