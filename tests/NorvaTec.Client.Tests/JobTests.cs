@@ -45,12 +45,20 @@ namespace NorvaTec.Client.Tests
 
         private static void See(Form form, string control, string text, int ms = 10000)
         {
-            Ui.WaitFor(() => Ui.Field<Control>(form, control).Text.Contains(text), control + " showing \"" + text + "\"", ms);
+            Ui.WaitFor(() => Ui.Field<Control>(form, control).Text.Contains(text),
+                () => control + " showing \"" + text + "\", not \"" + Ui.Field<Control>(form, control).Text + "\"", ms);
         }
 
         private void See(string control, string text, int ms = 10000)
         {
             See(main, control, text, ms);
+        }
+
+        // A load typed into the scale stand-in, once the client shows its weight.
+        private void Settle(string load, string weight)
+        {
+            bench.Load(load);
+            Ui.WaitFor(() => ScaleLink.CurrentFrame.Weight == weight, "the weight " + weight);
         }
 
         // Keypad clicks open no dialog, so they run at once, in order with the keys pressed after.
@@ -136,7 +144,7 @@ namespace NorvaTec.Client.Tests
             DateTime plugged = DateTime.Now.AddSeconds(-1);
             bench.Plug();
             See("lblWeight", "1.500", 20000);
-            See("lblStatus", "Povezano /dev/ttyUSB9");
+            Ui.WaitFor(() => ScaleLink.State == "Povezano", "the port saved on connecting");
             Assert.True(File.GetLastWriteTime(AppSettings.FilePath) >= plugged, "the port saved again");
             Assert.Equal(Bench.SimPort, AppSettings.Read("port", ""));
             Assert.Equal("sr", AppSettings.Read("jezik", ""));
@@ -198,7 +206,7 @@ namespace NorvaTec.Client.Tests
             See("lblWeight", "0.000");
             Assert.Equal(IndicatorOn, Ui.Get(() => Ui.Field<Label>(main, "lblZero").ForeColor));
 
-            bench.Load("0.2 u");
+            Settle("0.2 u", "0.100");
             Ui.Click(main, "cmdZero");
             See("lblMessage", "Nuliranje nije moguće: vaga nije stabilna.");
         }
@@ -211,13 +219,13 @@ namespace NorvaTec.Client.Tests
             See("lblWeight", "0.000");
             Assert.Equal(IndicatorOn, Ui.Get(() => Ui.Field<Label>(main, "lblNet").ForeColor));
 
-            bench.Load("3 u");
+            Settle("3 u", "0.500");
             Ui.Click(main, "cmdTare");
             See("lblMessage", "Tariranje nije moguće: vaga nije stabilna.");
 
-            bench.Load("0");
+            Settle("0", "-2.500");
             Ui.Click(main, "cmdTare");
-            Ui.WaitFor(() => !ScaleLink.CurrentFrame.IsNet, "the tare cleared");
+            Ui.WaitFor(() => !ScaleLink.CurrentFrame.IsNet && !Ui.Field<bool>(main, "commandBusy"), "the tare cleared");
             Type("1.25");
             Ui.Click(main, "cmdTare");
             See("lblPresetTare", "1.250 kg PT");

@@ -46,10 +46,16 @@ namespace NorvaTec.Client.Tests
 
         public static void WaitFor(Func<bool> condition, string what, int ms = 10000)
         {
+            WaitFor(condition, () => what, ms);
+        }
+
+        // The description is made on the UI thread when the wait fails, so it can tell what was seen.
+        public static void WaitFor(Func<bool> condition, Func<string> what, int ms = 10000)
+        {
             Stopwatch waited = Stopwatch.StartNew();
             while (!Get(condition))
             {
-                if (waited.ElapsedMilliseconds > ms) throw new TimeoutException("Not seen in " + ms + " ms: " + what);
+                if (waited.ElapsedMilliseconds > ms) throw new TimeoutException("Not seen in " + ms + " ms: " + Get(what));
                 Thread.Sleep(50);
             }
         }
@@ -70,8 +76,10 @@ namespace NorvaTec.Client.Tests
             return Get(() => Field<Control>(form, control).Text);
         }
 
+        // As a user does, waits for the button to be enabled before clicking it.
         public static void Click(object form, string button)
         {
+            WaitFor(() => Field<Button>(form, button).Enabled, button + " enabled");
             Post(() => Field<Button>(form, button).PerformClick());
         }
 
