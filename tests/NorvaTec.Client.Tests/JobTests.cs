@@ -8,6 +8,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -122,6 +123,9 @@ namespace NorvaTec.Client.Tests
                 Assert.StartsWith(DateTime.Now.ToString("dd.MM.yyyy"), Ui.Field<ToolStripStatusLabel>(kiosk, "lblClock").Text);
             });
             Ui.WaitFor(() => ScaleLink.IsConnected, "the kiosk's link");
+            Type resources = typeof(frmMain).Assembly.GetType("NorvaTec.Client.Properties.Resources");
+            foreach (PropertyInfo art in resources.GetProperties(BindingFlags.Static | BindingFlags.NonPublic).Where(p => p.PropertyType.Namespace == "System.Drawing"))
+                Assert.True(art.GetValue(null) != null, art.Name + " loads");
 
             Ui.Click(kiosk, "cmdClose");
             Ui.WaitFor(() => kiosk.IsDisposed, "the kiosk closed");
