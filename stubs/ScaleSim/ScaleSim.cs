@@ -237,6 +237,7 @@ namespace NorvaTec.ScaleSim
         {
             decimal kg;
             if (!decimal.TryParse(text, NumberStyles.AllowDecimalPoint, Inv, out kg) || kg <= 0) return "E:PT,V";
+            if (!stable) return "E:PT,U";
             decimal lsb = kg * 1000;
             if (lsb > max2) return "E:PT,R";
             if (lsb != Math.Floor(lsb) || (long)lsb % d1 != 0) return "E:PT,D";
