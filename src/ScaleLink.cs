@@ -43,7 +43,7 @@ namespace NorvaTec.Client
         /// Groups: 1 is the checksummed body, 2 status, 3 GS or NT, 4 sign, 5 number, 6 unit, 7
         /// flags, 8 an optional trailing integer and 9 an optional two-hex-digit XOR checksum.
         /// </summary>
-        private static readonly Regex protocolV2Regex = new Regex(@"^((ST|US|OL|UL|ER),(GS|NT),([+-]),(\d+(?:\.\d+)?),([A-Za-z]+),([A-Z0-9-]+)(?:,(-?\d+))?)(?:\*([0-9A-F]{2}))?$", RegexOptions.Compiled);
+        private static readonly Regex protocolV2Regex = new Regex(@"^((ST|US|OL|UL|ER),(GS|NT),([+-])(\d+(?:\.\d+)?),([A-Za-z]+),([A-Z0-9-]+)(?:,(-?\d+))?)(?:\*([0-9A-F]{2}))?$", RegexOptions.Compiled);
         private static readonly Regex comRegex = new Regex(@"\((COM\d+)\)", RegexOptions.Compiled);
         private static readonly object portLock = new object();
         /// <summary>

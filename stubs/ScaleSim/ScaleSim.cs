@@ -199,7 +199,7 @@ namespace NorvaTec.ScaleSim
             long gross = Gross();
             long shown = gross - tare;
             string status = Overloaded(gross) ? "OL" : (stable ? "ST" : "US");
-            string body = status + "," + (tare > 0 ? "NT" : "GS") + "," + (shown < 0 ? "-" : "+") + "," +
+            string body = status + "," + (tare > 0 ? "NT" : "GS") + "," + (shown < 0 ? "-" : "+") +
                 Mass(Math.Abs(shown)) + ",kg," + Flags(gross, true);
             int xor = 0;
             foreach (char ch in body) xor ^= ch;

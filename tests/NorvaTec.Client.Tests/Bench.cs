@@ -79,7 +79,7 @@ namespace NorvaTec.Client.Tests
         public Peer UsePeer()
         {
             if (peer == null) peer = new Peer();
-            peer.Frame = Peer.Checksummed("ST,GS,+,1.000,kg,-");
+            peer.Frame = Peer.Checksummed("ST,GS,+1.000,kg,-");
             peer.Replies.Clear();
             lock (peer.Received) peer.Received.Clear();
             AppSettings.Write("port", PeerPort);

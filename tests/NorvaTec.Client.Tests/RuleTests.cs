@@ -111,11 +111,11 @@ namespace NorvaTec.Client.Tests
         public void Link_drops_weight_frames_with_a_wrong_or_missing_checksum()
         {
             Peer peer = Linked();
-            string good = Peer.Checksummed("ST,GS,+,5.000,kg,-");
+            string good = Peer.Checksummed("ST,GS,+5.000,kg,-");
             int sum = Convert.ToInt32(good.Substring(good.Length - 2), 16);
             peer.Frame = good.Substring(0, good.Length - 2) + (sum ^ 1).ToString("X2");
             Thread.Sleep(600);
-            peer.Frame = "ST,GS,+,5.000,kg,-";
+            peer.Frame = "ST,GS,+5.000,kg,-";
             Thread.Sleep(600);
             Assert.Equal("1.000", ScaleLink.CurrentFrame.Weight);
 
