@@ -2,8 +2,8 @@
 # Runs NorvaTec.Client here, on Linux under Mono, against stand-ins for what it talks to (README):
 # the virtual serial cable (socat and the ioctl shim in serial/), the scale stand-in (ScaleSim/),
 # the printer (CUPS with cups-pdf as the default printer) and the USB driver installer stand-in
-# (UsbDriverSetup/), and PT Mono for the display's Windows font (fonts.conf). Installs what is
-# missing, builds what is needed.
+# (UsbDriverSetup/), and Nimbus Sans Narrow for the display's Windows font (fonts.conf). Installs
+# what is missing, builds what is needed.
 #
 #   bash stubs/standins.sh [--two-range]   start the program with the stand-ins; type loads into
 #                                          the scale stand-in's console here
@@ -19,7 +19,7 @@ scale_end=/tmp/norvatec-scale
 
 install() {
     local packages="mono-devel libmono-system-windows-forms4.0-cil libmono-system-management4.0-cil
-        libgdiplus xvfb xauth socat gcc libc6-dev cups printer-driver-cups-pdf poppler-utils fonts-paratype"
+        libgdiplus xvfb xauth socat gcc libc6-dev cups printer-driver-cups-pdf poppler-utils fonts-urw-base35"
     dpkg -s $packages >/dev/null 2>&1 && return
     local sudo=""
     [ "$(id -u)" = 0 ] || sudo=sudo
