@@ -56,7 +56,7 @@ namespace NorvaTec.Client
         private static volatile bool reading;
         private static Timer supervisor;
         /// <summary>
-        /// 1 while a tick runs; ticks that overlap a slow connect attempt return at once.
+        /// 1 while a tick or Stop runs; ticks that overlap a slow connect attempt return at once.
         /// </summary>
         private static int supervisorBusy;
         private static DateTime nextAttemptUtc = DateTime.MinValue;
@@ -120,9 +120,13 @@ namespace NorvaTec.Client
         {
             if (supervisor != null) supervisor.Dispose();
             supervisor = null;
+            // A tick that is still finding or opening a port is waited out, so the port it opens
+            // is closed here and it leaves no state behind.
+            while (Interlocked.Exchange(ref supervisorBusy, 1) == 1) Thread.Sleep(50);
             // BYE is sent only from here; a lost link or a failed connect closes without it.
             Close(true);
             State = "Komunikacija zaustavljena";
+            Interlocked.Exchange(ref supervisorBusy, 0);
         }
 
         public static bool Send(string command)
@@ -177,6 +181,8 @@ namespace NorvaTec.Client
             if (Interlocked.Exchange(ref supervisorBusy, 1) == 1) return;
             try
             {
+                // A tick the stopped timer had already queued does nothing.
+                if (supervisor == null) return;
                 bool connected;
                 lock (portLock) { connected = port != null && port.IsOpen; }
 

@@ -188,13 +188,14 @@ namespace NorvaTec.Client.Tests
             Ui.Menu(main, "mnuStop");
             See("lblStatus", "Komunikacija zaustavljena");
             See("lblWeight", "------");
-            Assert.True(Ui.Get(() => Ui.Field<ToolStripMenuItem>(main, "mnuStart").Enabled));
+            Ui.WaitFor(() => Ui.Field<ToolStripMenuItem>(main, "mnuStart").Enabled, "Start enabled");
 
             Ui.Menu(main, "mnuStart");
             See("lblWeight", "1.000");
 
             Ui.Menu(main, "mnuRefresh");
             Ui.WaitFor(() => !ScaleLink.IsConnected, "the link dropped by Refresh");
+            Ui.WaitFor(() => ScaleLink.IsConnected, "the link back after Refresh");
             See("lblWeight", "1.000");
 
             Ui.Menu(main, "mnuExit");

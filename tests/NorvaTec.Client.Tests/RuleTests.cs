@@ -155,6 +155,21 @@ namespace NorvaTec.Client.Tests
         }
 
         [Fact]
+        public async Task Link_stopped_while_connecting_stays_stopped()
+        {
+            Peer peer = bench.UsePeer();
+            peer.Frame = null;
+            ScaleLink.Start();
+            Ui.WaitFor(() => ScaleLink.State == "Povezivanje", "the port being opened");
+            Task stopping = Task.Run(() => ScaleLink.Stop());
+            peer.Frame = Peer.Checksummed("ST,GS,+1.000,kg,-");
+            await stopping;
+            Thread.Sleep(6000);
+            Assert.False(ScaleLink.IsConnected);
+            Assert.Equal("Komunikacija zaustavljena", ScaleLink.State);
+        }
+
+        [Fact]
         public void Refusals_name_their_reason_and_pass_unknown_codes_through()
         {
             Assert.Equal("vrednost mora biti deljiva sa podeokom d.", Ui.Call(typeof(frmMain), "DescribeReason", "E:PT,D"));
