@@ -224,9 +224,11 @@ namespace NorvaTec.Client
                     p.Exited += delegate
                     {
                         window.BeginInvoke((Action)(() => window.TopMost = true));
+                        p.Dispose();
                     };
                     return;
                 }
+                if (p != null) p.Dispose();
             }
             catch (System.ComponentModel.Win32Exception)
             {

@@ -163,7 +163,7 @@ namespace NorvaTec.Client
             lvMarkings.EndUpdate();
             lblStatus.Text = fresh
                 ? "Podaci su očitani sa vage."
-                : "Vaga nije povezana: prikazani su podaci iz poslednje očitane konfiguracije.";
+                : (ScaleLink.IsConnected ? "Vaga ne odgovara" : "Vaga nije povezana") + ": prikazani su podaci iz poslednje očitane konfiguracije.";
         }
 
         /// <summary>
