@@ -463,26 +463,26 @@ namespace NorvaTec.Client
             foreach (char ch in v2.Groups[1].Value) xor ^= ch;
             if (xor.ToString("X2") != v2.Groups[9].Value) return true;
 
-            string source = v2.Groups[2].Value;
+            string status = v2.Groups[2].Value;
             string flags = v2.Groups[7].Value;
             string weightText = v2.Groups[5].Value;
-            decimal signedValue;
-            if (!decimal.TryParse(weightText, NumberStyles.Number, CultureInfo.InvariantCulture, out signedValue)) return true;
+            decimal magnitude;
+            if (!decimal.TryParse(weightText, NumberStyles.Number, CultureInfo.InvariantCulture, out magnitude)) return true;
             // Example: "-0.00" counts as non-negative, so a zero reading never shows a minus sign.
-            bool negative = v2.Groups[4].Value == "-" && signedValue != 0m;
+            bool negative = v2.Groups[4].Value == "-" && magnitude != 0m;
             int dot = weightText.IndexOf('.');
             // Reformats with the received number of decimals and drops leading zeros: "0012.50"
             // becomes "12.50".
-            weightText = signedValue.ToString("F" + (dot < 0 ? 0 : weightText.Length - dot - 1).ToString(), CultureInfo.InvariantCulture);
+            weightText = magnitude.ToString("F" + (dot < 0 ? 0 : weightText.Length - dot - 1).ToString(), CultureInfo.InvariantCulture);
 
             WeightFrame frame = new WeightFrame
             {
-                Status = source,
-                IsStable = source == "ST",
-                IsOverload = source == "OL",
-                IsUnderload = source == "UL",
+                Status = status,
+                IsStable = status == "ST",
+                IsOverload = status == "OL",
+                IsUnderload = status == "UL",
                 ActiveRange = flags.Contains("3") ? 3 : (flags.Contains("2") ? 2 : 1),
-                IsError = source == "ER",
+                IsError = status == "ER",
                 IsNet = v2.Groups[3].Value == "NT",
                 IsTare = flags.Contains("T"),
                 IsPresetTare = flags.Contains("P"),
