@@ -86,11 +86,11 @@ namespace NorvaTec.Client
         // Kad je prva vrednost ispod kilograma, vrednosti se ispisuju u gramima: "2.5/25g", ne "0.0025/0.025kg".
         public static string Join(IEnumerable<decimal> values, string unit)
         {
-            List<decimal> ranges = values.ToList();
+            List<decimal> list = values.ToList();
             // The first value alone decides, and grams then apply to every value. Example: Max 0.6
             // and 3 kg print as "600/3000g".
-            bool grams = unit == "kg" && ranges[0] < 1m;
-            return string.Join("/", ranges.Select(v => Trim(grams ? v * 1000 : v))) + (grams ? "g" : unit);
+            bool grams = unit == "kg" && list[0] < 1m;
+            return string.Join("/", list.Select(v => Trim(grams ? v * 1000 : v))) + (grams ? "g" : unit);
         }
 
         /// <summary>
