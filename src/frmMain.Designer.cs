@@ -112,7 +112,7 @@ namespace NorvaTec.Client
         private void mnuExit_Click(object sender, EventArgs e)
         {
             Form f = TopLevelControl as Form;
-            (f ?? (Form)this).Close();
+            (f ?? this).Close();
         }
 
         private void tmrUi_Tick(object sender, EventArgs e)
@@ -279,8 +279,8 @@ namespace NorvaTec.Client
 
         private static string UnitFromConfig()
         {
-            string g;
-            return ScaleLink.Config.TryGetValue("U", out g) && g.Length > 0 ? g : "kg";
+            string unit;
+            return ScaleLink.Config.TryGetValue("U", out unit) && unit.Length > 0 ? unit : "kg";
         }
 
         private static string StatusText(bool connected)
@@ -355,8 +355,8 @@ namespace NorvaTec.Client
 
         private Button KeypadButton(Keys code)
         {
-            if (code >= Keys.D0 && code <= Keys.D9) return DigitButton((int)code - (int)Keys.D0);
-            if (code >= Keys.NumPad0 && code <= Keys.NumPad9) return DigitButton((int)code - (int)Keys.NumPad0);
+            if (code >= Keys.D0 && code <= Keys.D9) return DigitButton(code - Keys.D0);
+            if (code >= Keys.NumPad0 && code <= Keys.NumPad9) return DigitButton(code - Keys.NumPad0);
 
             switch (code)
             {
